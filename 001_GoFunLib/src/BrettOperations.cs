@@ -10,6 +10,27 @@ namespace GoFun.Lib
     public static partial class BrettOperations
     {
         /// <summary>
+        /// Boards are square, so the first dimension is the board's dimension.
+        /// </summary>
+        public static int brettDim(PositionStatus[,] brett)
+        {
+            return Array2DModule.Length1<PositionStatus>(brett);
+        }
+
+        /// <summary>
+        /// An off-board position reads as Empty.
+        /// </summary>
+        [Microsoft.FSharp.Core.CompilationArgumentCountsAttribute(new int[] { 2, 1 })]
+        public static PositionStatus positionStatus(int _arg1_0, int _arg1_1, PositionStatus[,] brett)
+        {
+            if (!Positionen.validPos(BrettOperations.brettDim(brett), _arg1_0, _arg1_1))
+            {
+                return PositionStatus.Empty;
+            }
+            return brett[_arg1_0, _arg1_1];
+        }
+
+        /// <summary>
         /// Returns a new board and leaves the argument unchanged. An off-board position returns the
         /// very same array uncopied, so callers must not rely on always getting a fresh array.
         /// </summary>

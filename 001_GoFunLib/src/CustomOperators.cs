@@ -23,5 +23,14 @@ namespace GoFun.Lib
             }
             return false;
         }
+
+        /// <summary>
+        /// Applies f to its two arguments swapped: f y x.
+        /// </summary>
+        [CompilationArgumentCounts(new[] { 1, 1, 1 })]
+        public static c @switch<a, b, c>(FSharpFunc<a, FSharpFunc<b, c>> f, b x, a y)
+        {
+            return FSharpFunc<a, b>.InvokeFast<c>(f, y, x);
+        }
     }
 }

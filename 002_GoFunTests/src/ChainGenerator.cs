@@ -153,6 +153,22 @@ namespace GoFun.Tests
 
 
 
+        /// <summary>
+        /// Picks one hull entry at random. Called only on a non-empty hull.
+        /// </summary>
+        private static Gen<Tuple<Tuple<int, int>, FSharpList<Tuple<int, int>>>> chooseFromHull(ChainBuildStatus status)
+        {
+            return Gen.elements(status.Hull);
+        }
+
+        /// <summary>
+        /// The neighbours of (x, y) on the board that are not yet in the chain.
+        /// </summary>
+        private static FSharpList<Tuple<int, int>> freeInSurrounding(int dim, int x, int y, ChainBuildStatus status)
+        {
+            return ListModule.Filter(Fn((Tuple<int, int> t) => !SetModule.Contains(t, status.Items)), Positionen.surrounding(dim, x, y));
+        }
+
         private static Gen<FSharpOption<ChainBuildStatus>> addToHull(int dim, ChainBuildStatus status)
         {
             var gen = GenBuilder.gen;
