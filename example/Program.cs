@@ -17,8 +17,9 @@ for (var x = 0; x < dim; x++)
     Console.WriteLine();
 }
 
-Console.WriteLine("Chain of the black stone at (2, 2): " + string.Join(" ", Ketten.ketteVon(brett, 2, 2)));
-foreach (var stein in Ketten.ketteVon(brett, 2, 2))
+var kette = Ketten.ketteVon(brett, 2, 2);
+Console.WriteLine("Chain of the black stone at (2, 2): " + string.Join(" ", kette));
+foreach (var stein in kette)
 {
     Console.WriteLine($"Liberties of {stein}: {Freiheiten.fürSteinAuf(brett, stein.Item1, stein.Item2)}");
 }
