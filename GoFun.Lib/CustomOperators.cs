@@ -16,8 +16,7 @@ namespace GoFun.Lib
         public static bool op_GreaterAmpAmpGreater<a>(FSharpFunc<a, bool> pred1, FSharpFunc<a, bool> pred2, a input)
         {
             bool flag = pred1.Invoke(input);
-            bool flag1 = flag;
-            if (flag1)
+            if (flag)
             {
                 return pred2.Invoke(input);
             }

@@ -17,14 +17,11 @@ namespace GoFun.Lib
 
             FSharpList<Tuple<int, int>> emptyPositons = Microsoft.FSharp.Collections.ListModule.Filter<Tuple<int, int>>(FSharpFunc<Tuple<int, int>, bool>.FromConverter((Tuple<int, int> t) =>
             {
-                int item = t.Item1;
-                int position1 = t.Item2;
-                Tuple<int, int> tuple1 = new Tuple<int, int>(item, position1);
-                int position2 = tuple1.Item1;
-                int item1 = tuple1.Item2;
+                int x = t.Item1;
+                int y = t.Item2;
                 // Only Empty neighbours count as liberties. The neighbours' colour is never
                 // compared with the stone's own, so an empty start point is also given a count.
-                return BrettOperations.positionStatus(position2, item1, brett) == PositionStatus.Empty;
+                return BrettOperations.positionStatus(x, y, brett) == PositionStatus.Empty;
             }), Positionen.surrounding(dim, tuple.Item1, tuple.Item2));
             return Microsoft.FSharp.Collections.ListModule.Length<Tuple<int, int>>(emptyPositons);
         }

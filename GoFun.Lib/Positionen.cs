@@ -15,47 +15,38 @@ namespace GoFun.Lib
         public static bool validPos(int dim, int pos_0, int pos_1)
         {
             var tuple = new Tuple<int, int>(pos_0, pos_1);
-            var tuple1 = tuple;
-            var position = tuple1.Item1;
-            var item = tuple1.Item2;
-            bool tmp2;
+            var x = tuple.Item1;
+            var y = tuple.Item2;
+            bool negative;
             // Negative coordinates are rejected before the upper bound is checked. Both checks
             // short-circuit per coordinate.
-            if ((position < 0))
+            if ((x < 0))
             {
-                tmp2 = true;
+                negative = true;
             }
             else
             {
-                tmp2 = (item < 0);
+                negative = (y < 0);
             }
-            var tmp1 = tmp2;
 
-            if (tmp1)
+            if (negative)
             {
-                var x = tuple.Item1;
-                var x0 = tuple.Item2;
                 return false;
             }
             else
             {
-                var position1 = tuple.Item1;
-                var item1 = tuple.Item2;
-                bool tmp4;
-                if ((position1 >= dim))
+                bool tooLarge;
+                if ((x >= dim))
                 {
-                    tmp4 = true;
+                    tooLarge = true;
                 }
                 else
                 {
-                    tmp4 = (item1 >= dim);
+                    tooLarge = (y >= dim);
                 }
-                var tmp3 = tmp4;
 
-                if (tmp3)
+                if (tooLarge)
                 {
-                    var x2 = tuple.Item1;
-                    var x3 = tuple.Item2;
                     return false;
                 }
                 else
@@ -72,24 +63,18 @@ namespace GoFun.Lib
         public static FSharpList<Tuple<int, int>> surrounding(int dim, int position_0, int position_1)
         {
             var tuple = new Tuple<int, int>(position_0, position_1);
-            var tuple1 = tuple;
-            var position = tuple1.Item1;
-            var item = tuple1.Item2;
+            var x = tuple.Item1;
+            var y = tuple.Item2;
             FSharpFunc<Tuple<int, int>, bool> posValid = FSharpFunc<Tuple<int, int>, bool>.FromConverter((Tuple<int, int> t) =>
             {
-                var item1 = t.Item1;
-                var position2 = t.Item2;
-                var tuple2 = new Tuple<int, int>(item1, position2);
-                var position1 = tuple2.Item1;
-                var item11 = tuple2.Item2;
-                return Positionen.validPos(dim, position1, item11);
+                return Positionen.validPos(dim, t.Item1, t.Item2);
             });
             // Off-board candidates such as -1 or dim are built first and removed by the filter.
             // With dim 9, point (0,0) keeps only (1,0) and (0,1).
-            var above = new Tuple<int, int>(position - 1, item);
-            var below = new Tuple<int, int>(position + 1, item);
-            var left = new Tuple<int, int>(position, item - 1);
-            var right = new Tuple<int, int>(position, item + 1);
+            var above = new Tuple<int, int>(x - 1, y);
+            var below = new Tuple<int, int>(x + 1, y);
+            var left = new Tuple<int, int>(x, y - 1);
+            var right = new Tuple<int, int>(x, y + 1);
             var surrounding =
                 Microsoft.FSharp.Collections.ListModule.Filter<Tuple<int, int>>(posValid,
                     FSharpList<Tuple<int, int>>.Cons(left,
