@@ -18,25 +18,18 @@ namespace GoFun.Lib
             var alreadyLookedAt = new HashSet<Tuple<int, int>>();
             Func<Tuple<int, int>, Unit> lookedAt = t =>
             {
-                var item = t.Item1;
-                var position = t.Item2;
-                var tuple1 = new Tuple<int, int>(item, position);
-                var position1 = tuple1.Item1;
-                var item1 = tuple1.Item2;
+                var x = t.Item1;
+                var y = t.Item2;
                 // Add returns false for a point already seen. The result is ignored because only
                 // the side effect of marking is needed.
-                bool flag = alreadyLookedAt.Add(new Tuple<int, int>(position1, item1));
-                bool flag1 = flag;
+                alreadyLookedAt.Add(new Tuple<int, int>(x, y));
                 return null;
             };
             Func<Tuple<int, int>, bool> hasLookedAt = t =>
             {
-                var item = t.Item1;
-                var position = t.Item2;
-                var tuple1 = new Tuple<int, int>(item, position);
-                var position1 = tuple1.Item1;
-                var item1 = tuple1.Item2;
-                return alreadyLookedAt.Contains(new Tuple<int, int>(position1, item1));
+                var x = t.Item1;
+                var y = t.Item2;
+                return alreadyLookedAt.Contains(new Tuple<int, int>(x, y));
             };
             
             Func<FSharpList<Tuple<int, int>>, FSharpList<Tuple<int, int>>, FSharpList<Tuple<int, int>>> lookForNext = null;
@@ -46,21 +39,18 @@ namespace GoFun.Lib
                 // The worklist is depth-first, because new neighbours are prepended.
                 while (true)
                 {
-                    var source = posToLookAt;
-                    if ((source.TailOrNull == null))
+                    if ((posToLookAt.TailOrNull == null))
                     {
                         return found;
                     }
-                    var tail = source;
-                    var tail1 = tail.TailOrNull;
-                    var tuple1 = tail.HeadOrDefault;
-                    lookedAt(tuple1);
+                    var tail = posToLookAt.TailOrNull;
+                    var current = posToLookAt.HeadOrDefault;
+                    lookedAt(current);
                     // A point of another colour stays marked as looked at. It is dropped without
                     // being expanded, so the group ends at the first opposite or empty point.
-                    if (BrettOperations.positionStatus(tuple1.Item1, tuple1.Item2, brett) != zielStatus)
+                    if (BrettOperations.positionStatus(current.Item1, current.Item2, brett) != zielStatus)
                     {
-                        var x = tail1;
-                        posToLookAt = x;
+                        posToLookAt = tail;
                         continue;
                     }
                     // Neighbours already looked at are filtered out so that no point is expanded
@@ -70,17 +60,14 @@ namespace GoFun.Lib
                         Microsoft.FSharp.Collections.ListModule.Filter<Tuple<int, int>>(
                             FSharpFunc<Tuple<int, int>, bool>.FromConverter((Tuple<int, int> t) =>
                             {
-                                var item = t.Item1;
-                                var position = t.Item2;
-                                var tuple2 = new Tuple<int, int>(item, position);
-                                var position1 = tuple2.Item1;
-                                var item1 = tuple2.Item2;
-                                return !hasLookedAt(new Tuple<int, int>(position1, item1));
+                                var x = t.Item1;
+                                var y = t.Item2;
+                                return !hasLookedAt(new Tuple<int, int>(x, y));
                             }),
-                            (Positionen.surrounding(dim, tuple1.Item1, tuple1.Item2)));
-                    var y = Microsoft.FSharp.Core.Operators.op_Append(surrounding, tail1);
-                    found = FSharpList<Tuple<int, int>>.Cons(tuple1, found);
-                    posToLookAt = y;
+                            (Positionen.surrounding(dim, current.Item1, current.Item2)));
+                    var next = Microsoft.FSharp.Core.Operators.op_Append(surrounding, tail);
+                    found = FSharpList<Tuple<int, int>>.Cons(current, found);
+                    posToLookAt = next;
                 }
             };
             return SetModule.OfList(lookForNext(FSharpList<Tuple<int, int>>.Cons(tuple, FSharpList<Tuple<int, int>>.Empty), FSharpList<Tuple<int, int>>.Empty));
