@@ -21,13 +21,13 @@ namespace GoFun.Lib
         /// An off-board position reads as Empty.
         /// </summary>
         [Microsoft.FSharp.Core.CompilationArgumentCountsAttribute(new int[] { 2, 1 })]
-        public static PositionStatus positionStatus(int _arg1_0, int _arg1_1, PositionStatus[,] brett)
+        public static PositionStatus positionStatus(int position_0, int position_1, PositionStatus[,] brett)
         {
-            if (!Positionen.validPos(BrettOperations.brettDim(brett), _arg1_0, _arg1_1))
+            if (!Positionen.validPos(BrettOperations.brettDim(brett), position_0, position_1))
             {
                 return PositionStatus.Empty;
             }
-            return brett[_arg1_0, _arg1_1];
+            return brett[position_0, position_1];
         }
 
         /// <summary>
@@ -35,21 +35,19 @@ namespace GoFun.Lib
         /// very same array uncopied, so callers must not rely on always getting a fresh array.
         /// </summary>
         [Microsoft.FSharp.Core.CompilationArgumentCountsAttribute(new int[] { 1, 1, 2 })]
-        public static PositionStatus[,] setzePosition(PositionStatus status, PositionStatus[,] brett, int _arg1_0, int _arg1_1)
+        public static PositionStatus[,] setzePosition(PositionStatus status, PositionStatus[,] brett, int position_0, int position_1)
         {
-            var tuple = new Tuple<int, int>(_arg1_0, _arg1_1);
-            var tuple1 = tuple;
-            var position = tuple1.Item1;
-            var item = tuple1.Item2;
+            var tuple = new Tuple<int, int>(position_0, position_1);
+            var x = tuple.Item1;
+            var y = tuple.Item2;
             var dim = BrettOperations.brettDim(brett);
-            var tmp2 = Positionen.validPos(dim, position, item);
-            var tmp1 = tmp2;
-            if (!tmp1)
+            var valid = Positionen.validPos(dim, x, y);
+            if (!valid)
             {
                 return brett;
             }
             var newBrett = Array2DModule.Copy<PositionStatus>(brett);
-            newBrett[position, item] = status;
+            newBrett[x, y] = status;
             return newBrett;
         }
 
@@ -58,21 +56,19 @@ namespace GoFun.Lib
         /// application: position first, board last.
         /// </summary>
         [Microsoft.FSharp.Core.CompilationArgumentCountsAttribute(new int[] { 1, 2, 1 })]
-        public static PositionStatus[,] setState(PositionStatus state, int _arg1_0, int _arg1_1, PositionStatus[,] board)
+        public static PositionStatus[,] setState(PositionStatus state, int position_0, int position_1, PositionStatus[,] board)
         {
-            var tuple = new Tuple<int, int>(_arg1_0, _arg1_1);
-            var tuple1 = tuple;
-            var position = tuple1.Item1;
-            var item = tuple1.Item2;
+            var tuple = new Tuple<int, int>(position_0, position_1);
+            var x = tuple.Item1;
+            var y = tuple.Item2;
             var dim = BrettOperations.brettDim(board);
-            var tmp2 = Positionen.validPos(dim, position, item);
-            var tmp1 = tmp2;
-            if (!tmp1)
+            var valid = Positionen.validPos(dim, x, y);
+            if (!valid)
             {
                 return board;
             }
             var newBoard = Array2DModule.Copy(board);
-            newBoard[position, item] = state;
+            newBoard[x, y] = state;
             return newBoard;
         }
         /// <summary>
@@ -82,15 +78,13 @@ namespace GoFun.Lib
         [Microsoft.FSharp.Core.CompilationArgumentCountsAttribute(new int[] { 1, 1, 1 })]
         public static PositionStatus[,] setStates(PositionStatus state, PositionStatus[,] board, IEnumerable<Tuple<int, int>> positions)
         {
-            var positions1 = positions;
             FSharpFunc<Tuple<int, int>, FSharpFunc<PositionStatus[,], PositionStatus[,]>> createSetState;
             {
-                PositionStatus positionStatus = state;
                 createSetState = FSharpFunc<Tuple<int, int>, FSharpFunc<PositionStatus[,], PositionStatus[,]>>.FromConverter((Tuple<int, int> t) =>
                 {
-                    int item = t.Item1;
-                    int item1 = t.Item2;
-                    return FSharpFunc<PositionStatus[,], PositionStatus[,]>.FromConverter(board1 => BrettOperations.setState(positionStatus, item, item1, board1));
+                    int x = t.Item1;
+                    int y = t.Item2;
+                    return FSharpFunc<PositionStatus[,], PositionStatus[,]>.FromConverter(board1 => BrettOperations.setState(state, x, y, board1));
                 });
             }
             // The fold passes each board on to the next step. Off-board positions leave the board
@@ -102,7 +96,7 @@ namespace GoFun.Lib
                             (Tuple<int, int> a) =>
                                 CustomOperators.@switch<Tuple<int, int>, PositionStatus[,], PositionStatus[,]>(createSetState, b, a))),
                 board,
-                positions1);
+                positions);
         }
         /// <summary>
         /// This is the same fold as setStates, built on setzePosition. Duplicate positions just
@@ -111,18 +105,16 @@ namespace GoFun.Lib
         [Microsoft.FSharp.Core.CompilationArgumentCountsAttribute(new int[] { 1, 1, 1 })]
         public static PositionStatus[,] setztePositonen(PositionStatus status, IEnumerable<Tuple<int, int>> ps, PositionStatus[,] brett)
         {
-            var ps1 = ps;
-            var status1 = status;
             return Microsoft.FSharp.Collections.SeqModule.Fold<Tuple<int, int>, PositionStatus[,]>(
                         FSharpFunc<PositionStatus[,], FSharpFunc<Tuple<int, int>, PositionStatus[,]>>.FromConverter(
                             (PositionStatus[,] brett1) =>
                                 FSharpFunc<Tuple<int, int>, PositionStatus[,]>.FromConverter(
                                     (Tuple<int, int> tupledArg) =>
                                     {
-                                        int item = tupledArg.Item1;
-                                        int item1 = tupledArg.Item2;
-                                        return BrettOperations.setzePosition(status1, brett1, item, item1);
-                                    })), brett, ps1);
+                                        int x = tupledArg.Item1;
+                                        int y = tupledArg.Item2;
+                                        return BrettOperations.setzePosition(status, brett1, x, y);
+                                    })), brett, ps);
         }
 
         /// <summary>
@@ -138,88 +130,68 @@ namespace GoFun.Lib
 
             Func<Tuple<int, int>, PositionStatus> status = t =>
             {
-                var item = t.Item1;
-                var position = t.Item2;
-                var tuple = new Tuple<int, int>(item, position);
-                var position1 = tuple.Item1;
-                var item1 = tuple.Item2;
-                return BrettOperations.positionStatus(position1, item1, brett);
+                var x = t.Item1;
+                var y = t.Item2;
+                return BrettOperations.positionStatus(x, y, brett);
             };
 
             var statusA = status(a);
 
             FSharpFunc<Tuple<int, int>, bool> gleicheFarbe = FSharpFunc<Tuple<int, int>, bool>.FromConverter((Tuple<int, int> t) =>
             {
-                var item = t.Item1;
-                var position = t.Item2;
-                var tuple = new Tuple<int, int>(item, position);
-                var position1 = tuple.Item1;
-                var item1 = tuple.Item2;
-                var tuple1 = tuple;
+                var x = t.Item1;
+                var y = t.Item2;
                 // Every neighbour is compared with a's status, not with the status of the current
                 // point. The search therefore never leaves a's colour.
-                return status(tuple1) == statusA;
+                return status(new Tuple<int, int>(x, y)) == statusA;
             });
             Func<FSharpSet<Tuple<int, int>>, FSharpList<Tuple<int, int>>, bool> gleicheFarbeRec = null;
             gleicheFarbeRec = (besucht, lookAt) =>
                 {
                     while (true)
                     {
-                        var ll = lookAt;
-                        if ((ll.TailOrNull != null))
+                        if ((lookAt.TailOrNull != null))
                         {
-                            var tail = ll;
-                            var tuple = tail.HeadOrDefault;
-                            var x = tuple;
-                            var y = b;
-                            var x1 = x;
-                            var y1 = y;
-                            bool tmp1;
+                            var current = lookAt.HeadOrDefault;
+                            bool isTarget;
                             // Tuples are compared field by field. The target b is tested before
                             // the visited check, so b is found as soon as it reaches the head of
                             // the list.
-                            if ((x1.Item1 == y1.Item1))
+                            if ((current.Item1 == b.Item1))
                             {
-                                tmp1 = (x1.Item2 == y1.Item2);
+                                isTarget = (current.Item2 == b.Item2);
                             }
                             else
                             {
-                                tmp1 = false;
+                                isTarget = false;
                             }
-                            if (tmp1)
+                            if (isTarget)
                             {
                                 return true;
                             }
                             else
                             {
-                                if ((ll.TailOrNull != null))
+                                if ((lookAt.TailOrNull != null))
                                 {
-                                    var tail3 = ll;
-                                    var tuple1 = tail3.HeadOrDefault;
                                     // Points already in besucht are dropped. Without this, two
                                     // adjacent stones would push each other onto the list forever.
-                                    if (SetModule.Contains(tuple1, besucht))
+                                    if (SetModule.Contains(current, besucht))
                                     {
-                                        var x3 = tail3.TailOrNull;
-                                        var x4 = besucht;
-                                        lookAt = x3;
-                                        besucht = x4;
+                                        lookAt = lookAt.TailOrNull;
                                         continue;
                                     }
                                 }
-                                if ((ll.TailOrNull != null))
+                                if ((lookAt.TailOrNull != null))
                                 {
-                                    var s = ll;
-                                    var tail4 = s.TailOrNull;
-                                    var tuple1 = s.HeadOrDefault;
+                                    var tail = lookAt.TailOrNull;
                                     // The point is marked when it is expanded, not when it is
                                     // queued. Duplicates in the list are caught by the check
                                     // above.
-                                    var newBesucht = SetModule.Add(tuple1, besucht);
+                                    var newBesucht = SetModule.Add(current, besucht);
                                     var surrounding =
                                         Microsoft.FSharp.Collections.ListModule.Filter<Tuple<int, int>>(gleicheFarbe,
-                                            (Positionen.surrounding(dim, tuple1.Item1, tuple1.Item2)));
-                                    var next = Microsoft.FSharp.Core.Operators.op_Append(surrounding, tail4);
+                                            (Positionen.surrounding(dim, current.Item1, current.Item2)));
+                                    var next = Microsoft.FSharp.Core.Operators.op_Append(surrounding, tail);
                                     lookAt = next;
                                     besucht = newBesucht;
                                     continue;
