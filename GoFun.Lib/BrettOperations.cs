@@ -109,10 +109,10 @@ namespace GoFun.Lib
                         FSharpFunc<PositionStatus[,], FSharpFunc<Tuple<int, int>, PositionStatus[,]>>.FromConverter(
                             (PositionStatus[,] brett1) =>
                                 FSharpFunc<Tuple<int, int>, PositionStatus[,]>.FromConverter(
-                                    (Tuple<int, int> tupledArg) =>
+                                    (Tuple<int, int> position) =>
                                     {
-                                        int x = tupledArg.Item1;
-                                        int y = tupledArg.Item2;
+                                        int x = position.Item1;
+                                        int y = position.Item2;
                                         return BrettOperations.setzePosition(status, brett1, x, y);
                                     })), brett, ps);
         }

@@ -15,7 +15,7 @@ namespace GoFun.Lib
             var tuple = new Tuple<int, int>(position_0, position_1);
             var dim = BrettOperations.brettDim(brett);
 
-            FSharpList<Tuple<int, int>> emptyPositons = Microsoft.FSharp.Collections.ListModule.Filter<Tuple<int, int>>(FSharpFunc<Tuple<int, int>, bool>.FromConverter((Tuple<int, int> t) =>
+            FSharpList<Tuple<int, int>> emptyPositions = Microsoft.FSharp.Collections.ListModule.Filter<Tuple<int, int>>(FSharpFunc<Tuple<int, int>, bool>.FromConverter((Tuple<int, int> t) =>
             {
                 int x = t.Item1;
                 int y = t.Item2;
@@ -23,7 +23,7 @@ namespace GoFun.Lib
                 // compared with the stone's own, so an empty start point is also given a count.
                 return BrettOperations.positionStatus(x, y, brett) == PositionStatus.Empty;
             }), Positionen.surrounding(dim, tuple.Item1, tuple.Item2));
-            return Microsoft.FSharp.Collections.ListModule.Length<Tuple<int, int>>(emptyPositons);
+            return Microsoft.FSharp.Collections.ListModule.Length<Tuple<int, int>>(emptyPositions);
         }
     }
 }
