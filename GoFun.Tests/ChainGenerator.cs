@@ -139,9 +139,8 @@ namespace GoFun.Tests
 
             return gen.Delay(Fn((Unit _) =>
                            {
-                               return gen.Bind(PosGenerator.choosePos(dim), Fn((Tuple<int, int> __arg1) =>
+                               return gen.Bind(PosGenerator.choosePos(dim), Fn((Tuple<int, int> pos) =>
                                                 {
-                                                    var pos = __arg1;
                                                     var items = SetModule.Singleton(pos);
                                                     var hull =
                                                         SetModule.Singleton(new Tuple<Tuple<int, int>, FSharpList<Tuple<int,int>>>(pos, Positionen.surrounding(dim, pos.Item1, pos.Item2)));
@@ -181,15 +180,12 @@ namespace GoFun.Tests
                     return gen.Return<FSharpOption<ChainBuildStatus>>(null);
                 }
 
-                return gen.Bind(chooseFromHull(status), Fn((Tuple<Tuple<int, int>, FSharpList<Tuple<int, int>>> _arg2) =>
+                return gen.Bind(chooseFromHull(status), Fn((Tuple<Tuple<int, int>, FSharpList<Tuple<int, int>>> hullEntry) =>
                 {
 
-                    var current = _arg2;
-                    var points = _arg2.Item2;
-                    var pos = current.Item1;
-                    return gen.Bind(Gen.elements(points), Fn((Tuple<int, int> _arg3) =>
+                    var points = hullEntry.Item2;
+                    return gen.Bind(Gen.elements(points), Fn((Tuple<int, int> point) =>
                     {
-                                var point =  _arg3;  
                                 // Candidate lists are fixed when their hull entry is made, so a
                                 // point may already be in Items. Adding it again leaves the set
                                 // unchanged, so the chain can end up with fewer cells than steps
@@ -229,9 +225,8 @@ namespace GoFun.Tests
                     return gen.Return(status);
                 }
 
-                return gen.Bind(addToHull(dim, status), Fn((FSharpOption<ChainBuildStatus> _arg3) =>
+                return gen.Bind(addToHull(dim, status), Fn((FSharpOption<ChainBuildStatus> value) =>
                 {
-                    var value = _arg3; 
                     if (value != null)
                     {
                         var status2 = value.Value;
@@ -252,9 +247,8 @@ namespace GoFun.Tests
         /// </summary>
         internal static Gen<FSharpSet<Tuple<int,int>>> generateChain(int dim, int maxCount) {
             var gen = GenBuilder.gen;
-            return gen.Delay(Fn((Unit _) => gen.Bind(initBuilder(dim), Fn((ChainBuildStatus new_status) => gen.Bind(generate(dim, new_status, maxCount), Fn((ChainBuildStatus _arg5) =>
+            return gen.Delay(Fn((Unit _) => gen.Bind(initBuilder(dim), Fn((ChainBuildStatus new_status) => gen.Bind(generate(dim, new_status, maxCount), Fn((ChainBuildStatus status) =>
                   {
-                      var status = _arg5;
                       return gen.Return(status.Items);
                   }))))));
         }
